@@ -69,7 +69,7 @@ namespace UnityEngine
 				routines.Add((Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0), frame, owner, routine));
 		}
 
-		static bool Live(Component c)
+		internal static bool Live(Component c)
 		{
 			return !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
 		}
@@ -251,7 +251,7 @@ namespace UnityEngine
 	{
 		public static Camera main
 		{
-			get { return Engine.objects.Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled && c.gameObject.activeInHierarchy); }
+			get { return Engine.objects.Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && Engine.Live(c)); }
 		}
 	}
 
