@@ -9,8 +9,8 @@ public class AntiHeliBullet1 : MonoBehaviour
 
 	private void Update()
 	{
-		 // At 60 fps, deltaTime is about 0.0167, so the speed is about 50 units per second.
-		 base.rigidbody.velocity = base.transform.forward * Time.deltaTime * 3000f;
+		 // Velocity is already per second, so the speed is 50 units per second at any frame rate.
+		 base.rigidbody.velocity = base.transform.forward * 50f;
 	}
 
 	private void OnCollisionEnter(Collision col)

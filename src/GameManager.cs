@@ -259,9 +259,9 @@ public class GameManager : MonoBehaviour {
 												} else {
 														missionFaild.SetActive (true);
 												}
-												Time.timeScale = 0;
 												admobflag = false;
 										}
+										Time.timeScale = 0;
 
 
 						} else {

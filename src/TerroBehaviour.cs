@@ -128,6 +128,11 @@ public class TerroBehaviour : MonoBehaviour
 	
 	public void HealthFunc(float damage)
 	{
+		// A gunman already at 0 has been counted; later hits change nothing.
+		if(terroHealth == 0)
+		{
+			return;
+		}
 		terroHealth -= damage;
 		if(terroHealth <= 0)
 		{

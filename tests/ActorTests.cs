@@ -80,7 +80,7 @@ public class ActorTests : Game
 		Vector3 aim = Player.position - gunman.position;
 		Assert.True(Vector3.Distance(new Vector3(aim.x, 0, aim.z).normalized, gunman.forward) < 0.05f);
 		Assert.True(Get<Animator>("BoatGunman").GetBool("IsShoot") && Shown("GunmanBullet(Clone)"));
-		Do("hit BoatGunman 100", "wait 0.05");
+		Do("hit BoatGunman 100", "wait 0.05", "hit BoatGunman 10");
 		Assert.True(Get<Animator>("BoatGunman").GetBool("IsDead") && Get<BoatBehaviour>("Mission2/Boat").myterro == 0);
 		Assert.Equal(1, GameManager.childCount);
 		Do("wait 3");
@@ -106,6 +106,8 @@ public class ActorTests : Game
 		Vector3 from = bullet.transform.position;
 		Do("wait 0.1");
 		Assert.InRange(Vector3.Distance(from, bullet.transform.position), 4, 6.5f);
+		Engine.Frame(1 / 30f);
+		Assert.Equal(50, bullet.GetComponent<Rigidbody>().velocity.magnitude, 3);
 		Do("touch GunmanBullet(Clone) Player");
 		Assert.True(!bullet && Heli.myHeliHealth == 1 - 0.005f && Shown("Spark(Clone)"));
 		bullet = Host.Find("GunmanBullet(Clone)");
