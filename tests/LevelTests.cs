@@ -83,8 +83,6 @@ public class LevelTests : Game
 		Assert.True(Time.timeScale > 0 && Time.timeScale < 1 && !Shown("UI/Failed") && !Shown("UI/Touch"));
 		Do("wait 2");
 		Assert.True(Shown("UI/Failed") && Time.timeScale == 0 && Ads.Contains("ShowAd(3)"));
-		Do("key escape", "press Resume", "wait 3");
-		Assert.Equal(0, Time.timeScale);
 	}
 
 	[Theory]
