@@ -55,7 +55,7 @@ public class BoatBehaviour : MonoBehaviour
 		{
 			GameManager.childCount--;
 			base.gameObject.SetActive(false);
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(par, base.transform.position, Quaternion.identity);
+			UnityEngine.Object.Instantiate(par, base.transform.position, Quaternion.identity);
 			expflag = false;
 		}
 	}

@@ -173,13 +173,13 @@ public class PlayerControl : MonoBehaviour {
 			{
 			    if (col.gameObject.tag == "Building")
 			    {
-			         GameObject part = (GameObject)Instantiate(helipar, this.transform.position, this.transform.rotation);
+			         Instantiate(helipar, this.transform.position, this.transform.rotation);
 			         myHeliHealth = 0;
 			    }
 				else if(col.gameObject.tag == "water")
 				{
-				    GameObject part = (GameObject)Instantiate(helipar, this.transform.position, this.transform.rotation);
-				    GameObject part_1 = (GameObject)Instantiate(waterpar, this.transform.position, this.transform.rotation);
+				    Instantiate(helipar, this.transform.position, this.transform.rotation);
+				    Instantiate(waterpar, this.transform.position, this.transform.rotation);
 				    myHeliHealth = 0;
 				}
 			    if (col.gameObject.tag == "landing")
