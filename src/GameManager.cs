@@ -198,28 +198,28 @@ public class GameManager : MonoBehaviour {
 		if (Leveltime [GlobalInfo.levelnumber - 1] <= 0) {
 			Leveltime [GlobalInfo.levelnumber - 1] = 0;
 		}
-		// Despite its name, sec holds whole minutes and time holds the leftover seconds. For
-		// example, 125.7 becomes 125, which shows as "02:05".
-		int time = Mathf.FloorToInt(Leveltime [GlobalInfo.levelnumber - 1]);
-		int sec = time / 60;
-		time = time % 60;
-		if (sec < 10) {
-			if(time >= 10)
+		// The time left shows as whole minutes and leftover seconds. For example, 125.7 becomes
+		// 125, which shows as "02:05".
+		int seconds = Mathf.FloorToInt(Leveltime [GlobalInfo.levelnumber - 1]);
+		int minutes = seconds / 60;
+		seconds = seconds % 60;
+		if (minutes < 10) {
+			if(seconds >= 10)
 			{
-				timelabel.text = "0"+sec.ToString()+":"+time.ToString();
+				timelabel.text = "0"+minutes.ToString()+":"+seconds.ToString();
 			}
 			else
 			{
-				timelabel.text = "0"+sec.ToString()+":0"+time.ToString();
+				timelabel.text = "0"+minutes.ToString()+":0"+seconds.ToString();
 			}
 		} else {
-			if(time >= 10)
+			if(seconds >= 10)
 			{
-				timelabel.text = sec.ToString()+":"+time.ToString();
+				timelabel.text = minutes.ToString()+":"+seconds.ToString();
 			}
 			else
 			{
-				timelabel.text = sec.ToString()+":0"+time.ToString();
+				timelabel.text = minutes.ToString()+":0"+seconds.ToString();
 			}
 		}
 		myhealth.value = myHelicopter.GetComponent<PlayerControl>().myHeliHealth;
