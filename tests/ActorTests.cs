@@ -2,7 +2,7 @@ using GlobalScripts;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17 to 28: the helicopter, the enemies and the markers.
+// The helicopter, the enemies and the markers.
 public class ActorTests : Game
 {
 	static Transform Player { get { return Get<Transform>("Player"); } }

@@ -3,7 +3,7 @@ using GlobalScripts;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 16: the level scene, run by GameManager.
+// The level scene, run by GameManager.
 public class LevelTests : Game
 {
 	[Fact]

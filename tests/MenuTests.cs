@@ -3,7 +3,7 @@ using GlobalScripts;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 8: the menu scene, run by GUIController, and the loader scenes.
+// The menu scene, run by GUIController, and the loader scenes.
 public class MenuTests : Game
 {
 	[Fact]

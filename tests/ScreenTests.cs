@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 29 to 31: the screen helpers.
+// The screen helpers.
 public class ScreenTests : Game
 {
 	[Fact]
